@@ -1,0 +1,30 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.SceneManagement;
+
+public class fade : MonoBehaviour
+{
+    public GameObject fadeObject;
+
+    private bool anim = false;
+
+    void Start() {
+        fadeObject.GetComponent<Animator>().SetTrigger("fadeOut");
+    }
+
+    public void startFade(string sceneName) {
+
+        if (!anim) {
+            anim = true;
+            fadeObject.GetComponent<Animator>().SetTrigger("fade");
+            StartCoroutine(WaitAndPrint(0.5f, sceneName));
+        }
+
+    }
+
+    private IEnumerator WaitAndPrint(float waitTime, string sceneName)
+    {
+        yield return new WaitForSeconds(waitTime);
+        SceneManager.LoadScene(sceneName);
+    }
+}

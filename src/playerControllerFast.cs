@@ -1,0 +1,85 @@
+using UnityEngine;
+
+public class playerControllerFast : MonoBehaviour {
+
+    private gameControllerFast g;
+    private SpriteRenderer s1;
+    private SpriteRenderer s2;
+    public SpriteRenderer animationSprite;
+
+    private string id;
+
+    private int globalValue = 0;
+
+    public SpriteRenderer[] actualColor = new SpriteRenderer[3];
+
+    public Sprite fillColor;
+    public Sprite strokeColor;
+
+    void Start () {
+        g = Camera.main.GetComponent<gameControllerFast>();
+        s1 = gameObject.GetComponent<SpriteRenderer>();
+        s2 = animationSprite.GetComponent<SpriteRenderer>();
+        changeColor(0);
+    }
+
+    void OnTriggerEnter2D (Collider2D coll) {
+
+        if(g.collisionResult(id, coll.tag, coll.gameObject)) {
+            coll.gameObject.GetComponentInParent<blockController>().speed = 10f;
+            Destroy(coll.gameObject);
+        }
+    }
+
+    public void click () {
+
+        globalValue++;
+        if (globalValue > 2) {
+            globalValue = 0;
+        }
+
+        changeColor(globalValue);
+    }
+
+    public void changeColor (int value) {
+        if (value == 0) {
+            s1.color = new Color32(81, 195, 198, 255);
+            s2.color = new Color32(81, 195, 198, 255);
+            id = "blue";
+        }
+        if (value == 1) {
+            s1.color = new Color32(241, 201, 141, 255);
+            s2.color = new Color32(241, 201, 141, 255);
+            id = "yellow";
+        }
+        if (value == 2) {
+            s1.color = new Color32(211, 77, 97, 255);
+            s2.color = new Color32(211, 77, 97, 255);
+            id = "red";
+        }
+
+        showActualColor(value);
+    }
+
+    private void showActualColor (int colorID) {
+        if (colorID == 0) {
+            actualColor[0].sprite = strokeColor;
+            actualColor[1].sprite = fillColor;
+            actualColor[2].sprite = strokeColor;
+        }
+
+        if (colorID == 1) {
+            actualColor[0].sprite = strokeColor;
+            actualColor[1].sprite = strokeColor;
+            actualColor[2].sprite = fillColor;
+        }
+
+        if (colorID == 2) {
+            actualColor[0].sprite = fillColor;
+            actualColor[1].sprite = strokeColor;
+            actualColor[2].sprite = strokeColor;
+        }
+    }
+
+
+}
