@@ -47,6 +47,11 @@ public class buttonController : MonoBehaviour {
        Social.ShowLeaderboardUI();
     }
 
+    public void _buttonVibrations () {
+        PlayerPrefs.SetInt("disableVibrations", PlayerPrefs.GetInt("disableVibrations") == 1 ? 0 : 1);
+        vibrationsIcon.color = new Color32(255, 255, 255, (byte)(PlayerPrefs.GetInt("disableVibrations") == 1 ? 70 : 255));
+    }
+
     public void _buttonRate () {
         Application.OpenURL("https://play.google.com/store/apps/details?id=com.brarevia.onecircle");
     }
