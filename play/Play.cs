@@ -23,10 +23,12 @@ public static class Program
     /// <summary>Starts the game as a phone does: the splash scene first, which opens the menu.</summary>
     public static string Launch()
     {
-        Engine.scene.ForEach(UnityEngine.Object.Destroy);
+        Engine.scene.Clear();
         Time.timeScale = 1;
         Engine.scenes["splash"] = () => MainCamera().AddComponent<splashScreen>();
         Engine.scenes["menu"] = Menu;
+        Engine.scenes["classic"] = () => Run(true);
+        Engine.scenes["fast"] = () => Run(false);
         SceneManager.LoadScene("splash");
         Engine.Frame(Step);
         Engine.Frame(Step);
@@ -110,7 +112,77 @@ public static class Program
         Button("vibrations", bc._buttonVibrations);
     }
 
-    /// <summary>The scene's name, then each thing on screen: texts, animator states, panels and icons (dim below full alpha).</summary>
+    /// <summary>
+    /// A run: classic has three lanes and rows of three blocks; fast keeps the player in the middle and
+    /// rows of one block as wide as the lanes. The row prefab is kept out of the scene.
+    /// </summary>
+    static void Run(bool classic)
+    {
+        buttonController bc = Controls(out GameObject cam);
+        dynamic gc = classic ? cam.AddComponent<gameController>() : cam.AddComponent<gameControllerFast>();
+        backButton back = cam.AddComponent<backButton>();
+        ShareImageCanvas share = cam.AddComponent<ShareImageCanvas>();
+        back.mode = share.mode = classic;
+
+        GameObject player = Make("player", null, 0, -3);
+        player.AddComponent<SpriteRenderer>();
+        player.AddComponent<CircleCollider2D>().radius = 0.4f;
+        SpriteRenderer glow = Make("animation", player).AddComponent<SpriteRenderer>();
+        GameObject row = Make("blockGroup", null, 0, 6);
+        blockController rc = row.AddComponent<blockController>();
+        rc.blocksArray = (classic ? new[] { -1.8f, 0, 1.8f } : new[] { 0f }).Select(x => Block(row, x, classic ? 1.6f : 5.4f)).ToArray();
+        gc.blockGroup = Engine.Prefab(row);
+        gc.player = player;
+        gc.FilledBlock = new Sprite { name = "FilledBlock" };
+
+        gc.scoreText = Label("score");
+        GameObject tutorial = gc.tutorial = back.tutorial = Panel("tutorial", null, false);
+        GameObject pause = back.pauseMenu = Panel("pauseMenu", null, false);
+        GameObject end = gc.endGameMenu = share.endMenu = Panel("endGameMenu", null, false);
+        gc.endScoreText = Label("endScore", end);
+        gc.hiScoreText = Label("highScore", end);
+        gc.adsButton = Panel("adsButton", end);
+        gc.secondButtons = Make("secondButtons", end);
+        gc.scoreSend = Label("scoreToShare", share.shareMenu = Panel("shareMenu", null, false));
+
+        if (classic)
+        {
+            playerController pc = player.AddComponent<playerController>();
+            pc.animationSprite = glow;
+            Button("left", pc.moveLeft);
+            Button("right", pc.moveRight);
+        }
+        else
+        {
+            playerControllerFast pc = player.AddComponent<playerControllerFast>();
+            pc.animationSprite = glow;
+            pc.fillColor = new Sprite { name = "fill" };
+            pc.strokeColor = new Sprite { name = "stroke" };
+            pc.actualColor = new[] { "red", "blue", "yellow" }.Select(c => Make(c + "Indicator").AddComponent<SpriteRenderer>()).ToArray();
+            Button("tap", pc.click);
+        }
+        Button("tutorial", () => gc.closeTutorial(), tutorial);
+        Button("resume", back.disablePause, pause);
+        Button("menu", back.forceBackToMenu, pause);
+        Button("menu", bc._buttonMenu, end);
+        Button("restart", () => bc._buttonRestart(classic ? 0 : 1), end);
+        Button("share", share.ButtonShare, end);
+    }
+
+    static GameObject Block(GameObject row, float x, float width)
+    {
+        GameObject block = Make("block", row, x);
+        block.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "Block" };
+        block.AddComponent<BoxCollider2D>().size = new Vector2(width, 0.5f);
+        return block;
+    }
+
+    static Text Label(string name, GameObject parent = null) => Make(name, parent).AddComponent<Text>();
+
+    static string Colour(SpriteRenderer r) => r.color.r == 81 ? "blue" : r.color.r == 241 ? "yellow" : r.color.r == 211 ? "red" : "white";
+
+    /// <summary>The scene's name, then each thing on screen: texts, animator states, panels and icons (dim below full alpha),
+    /// the player's colour and place, and each row's height and revealed colours (? unrevealed, _ gone).</summary>
     static string Screen()
     {
         var parts = new List<string> { Engine.loaded };
@@ -119,6 +191,10 @@ public static class Program
             if (g.GetComponent<Text>() is Text t && !string.IsNullOrEmpty(t.text)) parts.Add($"{g.name} \"{t.text}\"");
             if (g.GetComponent<Animator>()?.state is string state) parts.Add($"{g.name}: {state}");
             if (g.GetComponent<Image>() is Image i) parts.Add(i.color.a < 255 ? g.name + " (dim)" : g.name);
+            if (g.GetComponent<CircleCollider2D>() != null) parts.Add($"player {Colour(g.GetComponent<SpriteRenderer>())} x={g.transform.position.x:0.#}");
+            if (g.GetComponent<blockController>() is blockController row)
+                parts.Add($"row y={g.transform.position.y:0.0} [" + string.Join(" ", row.blocksArray.Select(b => !Engine.scene.Contains(b) ? "_"
+                    : b.GetComponent<SpriteRenderer>().sprite.name == "FilledBlock" ? Colour(b.GetComponent<SpriteRenderer>()) : "?")) + "]");
         }
         return string.Join(" | ", parts);
     }

@@ -190,14 +190,14 @@ namespace UnityEngine
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static KeyCode? down;
         static KeyCode? typed;
-        static float time;
+        static double time;
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         internal class Routine
         {
             public MonoBehaviour owner;
             public IEnumerator body;
-            public float until;
+            public double until;
             public bool endOfFrame;
         }
 
@@ -217,6 +217,7 @@ namespace UnityEngine
             time += Time.deltaTime;
             down = typed;
             typed = null;
+            routines.RemoveAll(r => !scene.Contains(r.owner.gameObject));
             StartNew();
             foreach (GameObject g in Live()) Send(g, "Update");
             foreach (Routine r in routines.ToList())
@@ -237,7 +238,6 @@ namespace UnityEngine
                 loading = null;
                 scenes[loaded]();
             }
-            routines.RemoveAll(r => !scene.Contains(r.owner.gameObject));
             StartNew();
         }
 

@@ -91,8 +91,10 @@ public class MenuTests : Game
         Program.Launch();
         Assert.Contains("fade: fade", Program.Do("classic"));
         Assert.StartsWith("menu", Program.Do("wait 0.4"));
-        Program.Do("wait 0.1");
-        Assert.Contains("Scene 'classic' couldn't be loaded", output.ToString());
+        Assert.StartsWith("classic", Program.Do("wait 0.1"));
+        Program.Launch();
+        Program.Do("fast");
+        Assert.StartsWith("fast", Program.Do("wait 0.5"));
     }
 
     [Fact]
