@@ -16,7 +16,11 @@ public abstract class Game : IDisposable
         Console.SetOut(output);
     }
 
-    public void Dispose() => Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+    public void Dispose()
+    {
+        Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+        Directory.Delete(Application.persistentDataPath, true);
+    }
 
     protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
     protected static T OnCamera<T>() => Camera.main.GetComponent<T>();
