@@ -16,6 +16,15 @@ public class AdMob : MonoBehaviour
         bannerWrapper = adMobObject.GetComponent<BannerWrapper>();
     }
 
+    // Each game scene requests its own interstitial; it is freed with the scene
+    void OnDestroy()
+    {
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
+    }
+
     // Metody Reklamy pozycji
     public void RequestInterstitial()
     {

@@ -1,6 +1,6 @@
 // Stand-in for the Android device behind Unity's Java bridge (AndroidJavaClass, AndroidJavaObject).
 // No Java runs: an object keeps what it is given, and the current activity prints each intent it is
-// asked to start.
+// asked to start, refusing a file:// stream as Android 7 and later do.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,7 +27,12 @@ namespace UnityEngine
             return (T)(object)this;
         }
 
-        public void Call(string methodName, params object[] args) => Console.WriteLine($"[device] {className}.{methodName}: {args[0]}");
+        public void Call(string methodName, params object[] args)
+        {
+            if (args[0] is AndroidJavaObject intent && intent.given.TryGetValue("android.intent.extra.STREAM", out object uri) && uri.ToString().StartsWith("file://"))
+                throw new Exception("android.os.FileUriExposedException: " + uri + " exposed beyond app through ClipData.Item.getUri()");
+            Console.WriteLine($"[device] {className}.{methodName}: {args[0]}");
+        }
 
         public override string ToString() => value?.ToString() ?? className + " " + string.Join(", ", given.Select(p => p.Key + "=" + p.Value));
     }
@@ -44,7 +49,7 @@ namespace UnityEngine
             return (T)(object)("android.intent." + part[0].ToLowerInvariant() + "." + part[1]);
         }
 
-        /// <summary>A factory such as Uri.parse: an object of this class holding the argument.</summary>
-        public T CallStatic<T>(string methodName, params object[] args) => (T)(object)new AndroidJavaObject(className, args);
+        /// <summary>FileProvider.getUriForFile: a content:// URI for the file under the given authority.</summary>
+        public T CallStatic<T>(string methodName, params object[] args) => (T)(object)new AndroidJavaObject("android.net.Uri", "content://" + args[1] + "/" + System.IO.Path.GetFileName(args[2].ToString()));
     }
 }

@@ -31,6 +31,7 @@ namespace GoogleMobileAds.Api
         }
 
         public void LoadAd(AdRequest request) => Set("loaded");
+        public void Destroy() => Set("destroyed");
     }
 
     public class BannerView : Ad
@@ -38,7 +39,6 @@ namespace GoogleMobileAds.Api
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) : base($"banner {adUnitId} at {position}") { }
         public void Show() => Set("shown");
         public void Hide() => Set("hidden");
-        public void Destroy() => Set("destroyed");
     }
 
     public class InterstitialAd : Ad

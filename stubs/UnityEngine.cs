@@ -72,8 +72,11 @@ namespace UnityEngine
 
         static object Map(Dictionary<object, object> map, object v) => v != null && map.TryGetValue(v, out object m) ? m : v;
 
-        /// <summary>The object goes at the end of the frame.</summary>
-        public static void Destroy(GameObject obj) => Engine.dying.Add(obj);
+        /// <summary>A GameObject goes at the end of the frame; nothing else holds engine memory here.</summary>
+        public static void Destroy(Object obj)
+        {
+            if (obj is GameObject g) Engine.dying.Add(g);
+        }
 
         public static void DontDestroyOnLoad(GameObject target) => target.kept = true;
     }
@@ -227,12 +230,12 @@ namespace UnityEngine
                 if (g.transform.position.y < ViewBottom) Send(g, "OnBecameInvisible");
             foreach (Routine r in routines.ToList())
                 if (routines.Contains(r) && r.endOfFrame) Resume(r);
-            foreach (GameObject g in dying.SelectMany(Tree).ToList()) scene.Remove(g);
+            foreach (GameObject g in dying.SelectMany(Tree).ToList()) Remove(g);
             dying.Clear();
             if (loading != null)
             {
                 List<GameObject> keep = scene.Where(g => g.kept).SelectMany(Tree).ToList();
-                scene.RemoveAll(g => !keep.Contains(g));
+                foreach (GameObject g in scene.Where(g => !keep.Contains(g)).ToList()) Remove(g);
                 touching.Clear();
                 loaded = loading;
                 loading = null;
@@ -241,10 +244,23 @@ namespace UnityEngine
             StartNew();
         }
 
+        static void Remove(GameObject g)
+        {
+            if (scene.Remove(g)) Send(g, "OnDestroy");
+        }
+
         internal static void Resume(Routine r)
         {
             routines.Remove(r);
-            if (!r.body.MoveNext()) return;
+            try
+            {
+                if (!r.body.MoveNext()) return;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("[unity] coroutine stopped: " + e.Message);
+                return;
+            }
             r.endOfFrame = r.body.Current is WaitForEndOfFrame;
             r.until = time + ((r.body.Current as WaitForSeconds)?.seconds ?? 0);
             routines.Add(r);
@@ -401,6 +417,7 @@ namespace UnityEngine
             set => dataPath = value;
         }
         public static bool isEditor => false;
+        public static string identifier => "com.example.game";
         public static void OpenURL(string url) => Console.WriteLine("[device] open " + url);
     }
 

@@ -203,7 +203,7 @@ public class RunTests : Game
         Assert.Contains("[ads] banner YOUR_BANNER_AD_UNIT_ID at Bottom: hidden", said);
         Assert.Contains("android.intent.extra.TEXT=I scored 1 in ", said);
         string png = Directory.GetFiles(Application.persistentDataPath, "*.png").Single();
-        Assert.Contains("android.intent.extra.STREAM=file://" + png, said);
+        Assert.Contains("android.intent.extra.STREAM=content://com.example.game.fileprovider/" + Path.GetFileName(png), said);
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(png)[..4]);
         Assert.Contains("endGameMenu", shown);
         Assert.DoesNotContain("shareMenu", shown);
