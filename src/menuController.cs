@@ -12,7 +12,7 @@ public class menuController : MonoBehaviour {
             changeSecondButtonsPos();
         }
 
-        chcekVibrations();
+        checkVibrations();
 	}
 
     public void changeSecondButtonsPos() {
@@ -20,7 +20,7 @@ public class menuController : MonoBehaviour {
         secondButtons.transform.localPosition = new Vector2(-70, 0);
     }
 
-    private void chcekVibrations () {
+    private void checkVibrations () {
         if (PlayerPrefs.GetInt("disableVibrations") == 1) {
             vibrationsIcon.color = new Color32(255, 255, 255, 70);
         } else {

@@ -10,11 +10,11 @@ public class splashScreen : MonoBehaviour
         obj.AddComponent<BannerWrapper>();
         DontDestroyOnLoad(obj);
 
-        activateGooglePlaySevices();
+        activateGooglePlayServices();
         SceneManager.LoadScene("menu");
     }
 
-    private void activateGooglePlaySevices() {
+    private void activateGooglePlayServices() {
         PlayGamesPlatform.Activate();
         Social.localUser.Authenticate(success => { });
     }
