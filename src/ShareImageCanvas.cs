@@ -62,9 +62,9 @@ public class ShareImageCanvas : MonoBehaviour
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 
             //Android 7 and later refuse a file:// URI in an intent: the file goes through the app's FileProvider (Plugins/Android)
-            AndroidJavaClass uriClass = new AndroidJavaClass("androidx.core.content.FileProvider");
+            AndroidJavaClass fileProviderClass = new AndroidJavaClass("androidx.core.content.FileProvider");
             AndroidJavaObject fileObject = new AndroidJavaObject("java.io.File", destination);
-            AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("getUriForFile", currentActivity, Application.identifier + ".fileprovider", fileObject);
+            AndroidJavaObject uriObject = fileProviderClass.CallStatic<AndroidJavaObject>("getUriForFile", currentActivity, Application.identifier + ".fileprovider", fileObject);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
             intentObject.Call<AndroidJavaObject>("addFlags", 1); //FLAG_GRANT_READ_URI_PERMISSION
             intentObject.Call<AndroidJavaObject>("setType", "text/plain");

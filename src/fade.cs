@@ -17,12 +17,12 @@ public class fade : MonoBehaviour
         if (!anim) {
             anim = true;
             fadeObject.GetComponent<Animator>().SetTrigger("fade");
-            StartCoroutine(WaitAndPrint(0.5f, sceneName));
+            StartCoroutine(WaitAndLoadScene(0.5f, sceneName));
         }
 
     }
 
-    private IEnumerator WaitAndPrint(float waitTime, string sceneName)
+    private IEnumerator WaitAndLoadScene(float waitTime, string sceneName)
     {
         yield return new WaitForSeconds(waitTime);
         SceneManager.LoadScene(sceneName);

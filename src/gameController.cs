@@ -176,9 +176,9 @@ public class gameController : MonoBehaviour
     /// </summary>
     void changeFirstBlockValue()
     {
-        GameObject firstBlockList;
-        firstBlockList = blockList[0];
-        blockController bL = firstBlockList.GetComponent<blockController>();
+        GameObject firstBlock;
+        firstBlock = blockList[0];
+        blockController bL = firstBlock.GetComponent<blockController>();
 
         for (int i = 0; i < 3; i++)
         {

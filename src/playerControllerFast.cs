@@ -9,7 +9,7 @@ public class playerControllerFast : MonoBehaviour {
 
     private string id;
 
-    private int globalValue = 0;
+    private int colorValue = 0;
 
     public SpriteRenderer[] actualColor = new SpriteRenderer[3];
 
@@ -33,12 +33,12 @@ public class playerControllerFast : MonoBehaviour {
 
     public void click () {
 
-        globalValue++;
-        if (globalValue > 2) {
-            globalValue = 0;
+        colorValue++;
+        if (colorValue > 2) {
+            colorValue = 0;
         }
 
-        changeColor(globalValue);
+        changeColor(colorValue);
     }
 
     public void changeColor (int value) {
