@@ -144,24 +144,24 @@ public class gameController : MonoBehaviour
     {
         List<int> possibleValues = new List<int>() { 0, 1, 2};
 
-        blockController bL = g.GetComponent<blockController>();
+        blockController row = g.GetComponent<blockController>();
         for (int i = 0; i < 3; i++)
         {
             
             int randomValue = Random.Range(0, possibleValues.Count);
-            bL.blocksValue[i] = possibleValues[randomValue];
+            row.blocksValue[i] = possibleValues[randomValue];
 
             if (possibleValues[randomValue] == 0)
             {
-                bL.blocksArray[i].tag = "blue";
+                row.blocksArray[i].tag = "blue";
             }
             if (possibleValues[randomValue] == 1)
             {
-                bL.blocksArray[i].tag = "yellow";
+                row.blocksArray[i].tag = "yellow";
             }
             if (possibleValues[randomValue] == 2)
             {
-                bL.blocksArray[i].tag = "red";
+                row.blocksArray[i].tag = "red";
             }
 
             possibleValues.RemoveAt(randomValue);
@@ -178,24 +178,24 @@ public class gameController : MonoBehaviour
     {
         GameObject firstBlock;
         firstBlock = blockList[0];
-        blockController bL = firstBlock.GetComponent<blockController>();
+        blockController row = firstBlock.GetComponent<blockController>();
 
         for (int i = 0; i < 3; i++)
         {
-            int value = bL.blocksValue[i];
+            int value = row.blocksValue[i];
 
-            bL.blocksArray[i].GetComponent<SpriteRenderer>().sprite = FilledBlock;
+            row.blocksArray[i].GetComponent<SpriteRenderer>().sprite = FilledBlock;
 
             if (value == 0) {
-                bL.blocksArray[i].GetComponent<SpriteRenderer>().color = new Color32(81, 195, 198, 255);
+                row.blocksArray[i].GetComponent<SpriteRenderer>().color = new Color32(81, 195, 198, 255);
             }
             if (value == 1)
             {
-                bL.blocksArray[i].GetComponent<SpriteRenderer>().color = new Color32(241, 201, 141, 255);
+                row.blocksArray[i].GetComponent<SpriteRenderer>().color = new Color32(241, 201, 141, 255);
             }
             if (value == 2)
             {
-                bL.blocksArray[i].GetComponent<SpriteRenderer>().color = new Color32(211, 77, 97, 255);
+                row.blocksArray[i].GetComponent<SpriteRenderer>().color = new Color32(211, 77, 97, 255);
             }
 
 

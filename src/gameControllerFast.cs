@@ -134,17 +134,17 @@ public class gameControllerFast : MonoBehaviour {
         GameObject nextBlock = blockList[0];
         blockController c = nextBlock.GetComponent<blockController>();
 
-        int v1 = c.blocksValue[0];
+        int value = c.blocksValue[0];
 
         c.blocksArray[0].GetComponent<SpriteRenderer>().sprite = FilledBlock;
 
-        if (v1 == 0) {
+        if (value == 0) {
             c.blocksArray[0].GetComponent<SpriteRenderer>().color = new Color32(81, 195, 198, 255);
         }
-        if (v1 == 1) {
+        if (value == 1) {
             c.blocksArray[0].GetComponent<SpriteRenderer>().color = new Color32(241, 201, 141, 255);
         }
-        if (v1 == 2) {
+        if (value == 2) {
             c.blocksArray[0].GetComponent<SpriteRenderer>().color = new Color32(211, 77, 97, 255);
         }
 

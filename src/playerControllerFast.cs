@@ -3,8 +3,8 @@ using UnityEngine;
 public class playerControllerFast : MonoBehaviour {
 
     private gameControllerFast g;
-    private SpriteRenderer s1;
-    private SpriteRenderer s2;
+    private SpriteRenderer playerRenderer;
+    private SpriteRenderer animationRenderer;
     public SpriteRenderer animationSprite;
 
     private string id;
@@ -18,8 +18,8 @@ public class playerControllerFast : MonoBehaviour {
 
     void Start () {
         g = Camera.main.GetComponent<gameControllerFast>();
-        s1 = gameObject.GetComponent<SpriteRenderer>();
-        s2 = animationSprite.GetComponent<SpriteRenderer>();
+        playerRenderer = gameObject.GetComponent<SpriteRenderer>();
+        animationRenderer = animationSprite.GetComponent<SpriteRenderer>();
         changeColor(0);
     }
 
@@ -43,18 +43,18 @@ public class playerControllerFast : MonoBehaviour {
 
     public void changeColor (int value) {
         if (value == 0) {
-            s1.color = new Color32(81, 195, 198, 255);
-            s2.color = new Color32(81, 195, 198, 255);
+            playerRenderer.color = new Color32(81, 195, 198, 255);
+            animationRenderer.color = new Color32(81, 195, 198, 255);
             id = "blue";
         }
         if (value == 1) {
-            s1.color = new Color32(241, 201, 141, 255);
-            s2.color = new Color32(241, 201, 141, 255);
+            playerRenderer.color = new Color32(241, 201, 141, 255);
+            animationRenderer.color = new Color32(241, 201, 141, 255);
             id = "yellow";
         }
         if (value == 2) {
-            s1.color = new Color32(211, 77, 97, 255);
-            s2.color = new Color32(211, 77, 97, 255);
+            playerRenderer.color = new Color32(211, 77, 97, 255);
+            animationRenderer.color = new Color32(211, 77, 97, 255);
             id = "red";
         }
 
