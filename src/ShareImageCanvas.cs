@@ -9,8 +9,6 @@ public class ShareImageCanvas : MonoBehaviour
     public GameObject endMenu;
     public GameObject shareMenu;
 
-    private string mensaje;
-
     public bool mode;
 
     public void ButtonShare()
@@ -69,7 +67,7 @@ public class ShareImageCanvas : MonoBehaviour
             intentObject.Call<AndroidJavaObject>("addFlags", 1); //FLAG_GRANT_READ_URI_PERMISSION
             intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), string.Empty + mensaje);
+            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), mensaje);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
             intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
