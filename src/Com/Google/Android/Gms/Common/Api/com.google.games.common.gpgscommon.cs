@@ -13,7 +13,7 @@ namespace Com.Google.Android.Gms.Common.Api
 {
   public interface ResultCallback<R> where R : Result
   {
-    void onResult(R arg_Result_1);
+    void onResult(R result);
   }
 }
 
@@ -49,7 +49,7 @@ namespace Com.Google.Android.Gms.Games.Stats
 
   public interface Stats
   {
-    PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+    PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient apiClient, bool forceReload);
   }
 }
 
